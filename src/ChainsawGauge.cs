@@ -24,6 +24,7 @@ public class ChainsawGauge : MonoBehaviour
 
         MessagePasser.subscribe("attack-stalled", OnStalled);
         MessagePasser.subscribe("attack-stalled-ended", OnStallEnded);
+        MessagePasser.subscribe("game-start", OnStart);
     }
 
     void Update()

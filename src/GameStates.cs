@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class GameStates : MonoBehaviour {
 	public int currenetgamestate;
@@ -26,6 +27,12 @@ public class GameStates : MonoBehaviour {
 			return;
 		}
 		_instance = this;
+		MessagePasser.subscribe("pause", OnPause);
+	}
+
+	// Paused game time stops; restarts unpause before a reload, as the time scale outlives it.
+	void OnPause(string message, Hashtable args) {
+		Time.timeScale = (bool)args["paused"] ? 0f : 1f;
 	}
 
 	public static void StartGame() {

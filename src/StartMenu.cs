@@ -59,9 +59,9 @@ public class StartMenu : MonoBehaviour
 		ht["rotation"] = Vector3.right*90;
 		ht["easetype"] = iTween.EaseType.easeOutBounce;
 		iTween.RotateTo(gameObject, ht);
-		startGame();
-        // Destroy waits until the end of the frame, so this still runs after startGame.
+        // Set before game-start, so the cheat's 100 nails come on top.
         AmmoTracker.AmmoCount = 11;
+		startGame();
 
 	}
 }
