@@ -120,14 +120,14 @@ public static class GameScene
         Make("ZombieLaunchTrigger", new Vector3(-1.5f, 0, 7)).AddComponent<ZombieLaunchTrigger>().triggers = new[] { Vector3.zero };
         Make("LaunchTargetA", new Vector3(-3, 0, 16)).AddComponent<ZombieLaunchTarget>();
         Make("LaunchTargetB", new Vector3(3, 0, 18)).AddComponent<ZombieLaunchTarget>();
-        Tank(new Vector3(0.5f, 0, 20), facingPlayer, enemyLayer);
+        Tank(new Vector3(0.2f, 0, 20), facingPlayer, enemyLayer);
         GameObject runTrigger = Make("RunTrigger", new Vector3(0, 1, 6));
         Box(runTrigger, new Vector3(8, 2, 0.5f), true);
         runTrigger.AddComponent<RunTrigger>();
 
         GameObject player = Make("Player", Vector3.zero);
-        GameObject attackZone = Make("AttackTrigger", new Vector3(0, 1, 2));
-        Box(attackZone, new Vector3(4, 2, 1), true);
+        GameObject attackZone = Make("AttackTrigger", new Vector3(0, 0.75f, 1.5f));
+        Box(attackZone, new Vector3(4, 1.5f, 0.5f), true);
         AttackTrigger attackTrigger = attackZone.AddComponent<AttackTrigger>();
         attackTrigger.target = player.AddComponent<ActorAttackTarget>();
         attackTrigger.isPlayer = true;
@@ -177,7 +177,7 @@ public static class GameScene
         crosshair.attackobject = nailGun;
         Make("PickupCollector", Vector3.zero).AddComponent<PickupCollector>();
 
-        GameObject cheat = Make("CheatToggle", new Vector3(1.2f, 1, 3));
+        GameObject cheat = Make("CheatToggle", new Vector3(1.2f, 2.2f, 3));
         Box(cheat, new Vector3(0.6f, 0.3f, 0.1f));
         cheat.AddComponent<MeshRenderer>().enabled = false;
         cheat.AddComponent<CheatMode>();
@@ -285,7 +285,7 @@ public static class GameScene
         go.AddComponent<Rigidbody>();
         ZombieMovement movement = go.AddComponent<ZombieMovement>();
         movement.walkSpeed = 1.5f;
-        movement.path = new List<Vector3> { position, new Vector3(position.x, 0, 2.5f) };
+        movement.path = new List<Vector3> { position, new Vector3(position.x, 0, 2) };
         // The proxy stands before the tank, so the saw meets it first.
         GameObject proxy = Make("AttackProxy", new Vector3(0, 1, 1.3f), go.transform, layer);
         Box(proxy, new Vector3(1, 1, 0.3f));

@@ -199,12 +199,15 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // Alternating projections meet in a common point only when the two shapes overlap.
+        // A sphere overlaps what its centre's nearest point is within its radius of; other shapes overlap when
+        // alternating projections between them meet in a common point.
         static bool Overlap(Collider a, Collider b)
         {
             if ((a.WorldCenter - b.WorldCenter).magnitude > a.WorldExtent + b.WorldExtent) return false;
+            if (b is SphereCollider) { Collider t = a; a = b; b = t; }
+            if (a is SphereCollider) return (b.Closest(a.WorldCenter) - a.WorldCenter).magnitude <= a.WorldExtent;
             Vector3 p = b.WorldCenter;
-            for (int i = 0; i < 12; i++) p = b.Closest(a.Closest(p));
+            for (int i = 0; i < 32; i++) p = b.Closest(a.Closest(p));
             return (a.Closest(p) - p).magnitude < 1e-2f;
         }
 
