@@ -48,7 +48,7 @@ namespace UnityEngine
             {
                 Vector3 size = sprite == null ? Vector3.zero : new Vector3(sprite.rect.width / 100f, sprite.rect.height / 100f, 0);
                 Vector3 scale = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), 0));
+                return new Bounds(new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), 0));
             }
         }
     }
@@ -67,9 +67,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        internal bool playing;
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
 
         // A one-shot source on an object of its own, gone a second later.
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -154,7 +154,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float timeScale = 1;
-        public static float time { get; private set; }
+        internal static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         internal static float unscaledDeltaTime;
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static List<GameObject> objects = new List<GameObject>();
         static List<Coroutine> coroutines = new List<Coroutine>();

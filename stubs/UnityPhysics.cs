@@ -15,14 +15,10 @@ namespace UnityEngine
         public Transform transform { get { Rigidbody body = collider.attachedRigidbody; return body != null ? body.transform : collider.transform; } }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point;
-    }
+    public struct ContactPoint { }
 
     public sealed class Collision
     {
-        public Collider collider;
         public ContactPoint[] contacts;
     }
 
@@ -40,7 +36,7 @@ namespace UnityEngine
         internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal float WorldExtent { get { Vector3 s = transform.lossyScale; return LocalExtent * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
 
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -132,25 +128,19 @@ namespace UnityEngine
         internal override float LocalExtent { get { return Math.Max(height / 2, radius); } }
     }
 
-    public enum ForceMode { Force, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public sealed class Rigidbody : Component
     {
         public float mass = 1;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
+        internal Vector3 angularVelocity;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void MovePosition(Vector3 target) { transform.position = target; }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            velocity += mode == ForceMode.VelocityChange ? force : force * (Time.fixedDeltaTime / mass);
-        }
-        public void AddTorque(Vector3 torque, ForceMode mode)
-        {
-            angularVelocity += mode == ForceMode.VelocityChange ? torque : torque * (Time.fixedDeltaTime / mass);
-        }
+        public void AddForce(Vector3 force, ForceMode mode) { velocity += force; }
+        public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += torque; }
     }
 
     public sealed class CharacterJoint : Component
@@ -252,8 +242,7 @@ namespace UnityEngine
             }
             else
             {
-                ContactPoint contact = new ContactPoint { point = other.Closest(self.WorldCenter) };
-                Host.Send(target, "OnCollisionEnter", new Collision { collider = other, contacts = new[] { contact } });
+                Host.Send(target, "OnCollisionEnter", new Collision { contacts = new[] { new ContactPoint() } });
             }
         }
     }

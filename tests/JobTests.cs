@@ -128,7 +128,7 @@ public class JobTests : GameTest
         Vector2 starter = Seen(minigame.transform.GetChild(0).position);
         Host.SetMouse(starter, true);
         Host.Frame();
-        Host.SetMouse(starter + new Vector2(0, -0.6f * Screen.height), true);
+        Host.SetMouse(new Vector2(starter.x, starter.y - 0.6f * Screen.height), true);
         Host.Frame();
         Host.SetMouse(starter, false);
         Assert.True(Get<StallHandler>("StallHandler").enabled);
