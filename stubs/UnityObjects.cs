@@ -40,8 +40,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original) { return Host.Clone((GameObject)original); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject clone = Host.Clone((GameObject)original, position, rotation);
-            return clone;
+            return Host.Clone((GameObject)original, position, rotation);
         }
     }
 
