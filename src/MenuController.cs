@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Base of the tap menus: a tap that hits one of the menu's own child colliders, seen through the UI camera, is
-/// passed on as a button press by the collider's name.
+/// Base of the tap menus: while the menu is on show, a tap that hits one of its own child colliders, seen through
+/// the UI camera, is passed on as a button press by the collider's name.
 /// </summary>
 public abstract class MenuController : MonoBehaviour
 {
@@ -24,6 +24,11 @@ public abstract class MenuController : MonoBehaviour
 
     bool OnTap(Vector2 location)
     {
+        // A menu that is not on show takes no taps: they go on to the pickups and the nail gun.
+        if (!MenuNavigation.IsShowing(this))
+        {
+            return false;
+        }
         Ray ray = menuCamera.ScreenPointToRay(location * Screen.height);
         RaycastHit hit;
         Collider pressed = null;
@@ -40,8 +45,6 @@ public abstract class MenuController : MonoBehaviour
         {
             return false;
         }
-        // The menu whose button was pressed is the one on show.
-        MenuNavigation.SetShowing(this);
         OnButtonPress(pressed.name);
         return true;
     }

@@ -40,9 +40,9 @@ public class MenuNavigation : MonoBehaviour
         Instance.menus[menu.name] = menu;
     }
 
-    public static void SetShowing(MenuController menu)
+    public static bool IsShowing(MenuController menu)
     {
-        Instance.showing = menu;
+        return Instance.showing == menu;
     }
 
     public static void GoTo(string menuName, float time)

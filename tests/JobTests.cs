@@ -28,6 +28,8 @@ public class JobTests : GameTest
     public void Job02_Menus()
     {
         RemoveEnemies();
+        // Nothing in the game goes to these menus: shown as a caller would.
+        MenuNavigation.GoTo("Menu-Pre-Game", 1f);
         Tap(Ui(-900, -100));
         Host.Frames(60);
         Assert.Equal(0f, Find("Menu-Equipment-Select").transform.position.x, 1);
@@ -36,7 +38,7 @@ public class JobTests : GameTest
         Tap(Ui(-900, 300));
         Host.Frames(60);
         Assert.Equal(0f, Find("Menu-Pre-Game").transform.position.x, 1);
-        Tap(Ui(-300, 300));
+        Tap(Ui(-900, -100));
         Host.Frames(60);
         Tap(Ui(-100, 300));
         Host.Frames(60);
@@ -47,8 +49,10 @@ public class JobTests : GameTest
         Assert.True(Find("Menu-Pre-Game").transform.position.y < -2000);
         Assert.True(Get<RangedAttack>("NailGun").enabled);
 
+        MenuNavigation.GoTo("Menu-Post-Game", 1f);
         Tap(Ui(300, -600));
         Assert.True(Get<RangedAttack>("NailGun").enabled);
+        MenuNavigation.GoTo("Menu-Post-Game", 1f);
         Tap(Ui(-300, -600));
         Assert.NotNull(Get<StartMenu>("StartObject"));
         Assert.False(Get<RangedAttack>("NailGun").enabled);

@@ -78,6 +78,17 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void MenusTakeTapsOnlyWhileOnShow()
+    {
+        Shoot();
+        GameObject saw = Find("Chainsaw");
+        // Where the hidden game over menu's Continue stands: the tap goes on to the nail gun.
+        Tap(Ui(0, -400));
+        Assert.True(saw != null);
+        Assert.Equal(10, AmmoTracker.AmmoCount);
+    }
+
+    [Fact]
     public void MessagesWithoutSubscribersAndHandlersThatUnsubscribe()
     {
         MessagePasser.send("nobody-listens", null);
