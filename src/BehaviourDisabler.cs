@@ -21,6 +21,8 @@ public class BehaviourDisabler : MonoBehaviour
     }
 
     Dictionary<string, List<Behaviour>> groups;
+    // Per group, the behaviours that its switch-off turned off, to be turned back on by its switch-on.
+    Dictionary<string, List<Behaviour>> switchedOff;
 
     void Awake()
     {
@@ -31,6 +33,7 @@ public class BehaviourDisabler : MonoBehaviour
         }
         _instance = this;
         groups = new Dictionary<string, List<Behaviour>>();
+        switchedOff = new Dictionary<string, List<Behaviour>>();
     }
 
     public static void Register(string group, Behaviour behaviour)
@@ -48,12 +51,36 @@ public class BehaviourDisabler : MonoBehaviour
         {
             return;
         }
-        foreach (Behaviour behaviour in Instance.groups[group])
+        if (!enable)
+        {
+            if (!Instance.switchedOff.ContainsKey(group))
+            {
+                Instance.switchedOff[group] = new List<Behaviour>();
+            }
+            // Only the behaviours that are on are remembered: those off for another reason stay off on switch-on.
+            foreach (Behaviour behaviour in Instance.groups[group])
+            {
+                if (behaviour != null && behaviour.enabled)
+                {
+                    behaviour.enabled = false;
+                    Instance.switchedOff[group].Add(behaviour);
+                }
+            }
+            return;
+        }
+        // A group never switched off turns all its behaviours on.
+        List<Behaviour> toEnable = Instance.groups[group];
+        if (Instance.switchedOff.ContainsKey(group))
+        {
+            toEnable = Instance.switchedOff[group];
+            Instance.switchedOff[group] = new List<Behaviour>();
+        }
+        foreach (Behaviour behaviour in toEnable)
         {
             // Behaviours destroyed since they registered are skipped.
             if (behaviour != null)
             {
-                behaviour.enabled = enable;
+                behaviour.enabled = true;
             }
         }
     }

@@ -27,10 +27,12 @@ public class GameStates : MonoBehaviour {
 			return;
 		}
 		_instance = this;
+		// The time scale outlives a reload: a scene that has just loaded is not paused.
+		Time.timeScale = 1f;
 		MessagePasser.subscribe("pause", OnPause);
 	}
 
-	// Paused game time stops; restarts unpause before a reload, as the time scale outlives it.
+	// Paused game time stops.
 	void OnPause(string message, Hashtable args) {
 		Time.timeScale = (bool)args["paused"] ? 0f : 1f;
 	}

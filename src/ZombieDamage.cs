@@ -37,6 +37,8 @@ public class ZombieDamage : ActorDamage
         //die as a rat swarm does
         dying = true;
         GetComponent<ActorMovement>().Stop();
+        //a throw in flight ends with the zombie, so its landing does not resume the movement
+        iTween.Stop(gameObject);
         collider.enabled = false;
         GetComponent<RagdollController>().ApplyRagdoll();
         SendMessage("OnDeath", SendMessageOptions.DontRequireReceiver);

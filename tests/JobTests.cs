@@ -355,9 +355,6 @@ public class JobTests : GameTest
     {
         Remove("Zombie");
         Remove("Tank");
-        // The tutorial seen first, so its pause does not wake the attacking swarm's movement.
-        MessagePasser.send("tutorial-rat-attack", null);
-        Shoot();
         Shoot();
         RatSwarm[] swarms = Host.Scene.Select(g => g.GetComponent<RatSwarm>()).Where(r => r != null).ToArray();
         Vector3 start = swarms[1].transform.position;
@@ -368,7 +365,13 @@ public class JobTests : GameTest
 
         Host.Frames(200);
         Assert.Equal(2, HealthTracker.health);
-        Assert.False(swarms[0].GetComponent<RatMovement>().enabled);
+        // The attack's popup is continued: the swarm stays where its attack left it.
+        Assert.Equal(0f, Time.timeScale);
+        Shoot();
+        Host.Frames(60);
+        Vector3 attacking = swarms[0].transform.position;
+        Host.Frames(20);
+        Assert.Equal(attacking, swarms[0].transform.position);
         GameStates.FinishGame(GameStates.FinishType.Death);
         Host.Frames(60);
         Assert.Equal(0f, (swarms[0].transform.position - new Vector3(0, 0.75f, 2.5f)).magnitude, 2);

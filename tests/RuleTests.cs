@@ -65,6 +65,45 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void AResumeTurnsOnOnlyWhatThePauseTurnedOff()
+    {
+        // Before the round the nail gun is off: a popup's pause and continue leave it off.
+        MessagePasser.send("tutorial-zombie-launch", null);
+        Shoot();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Get<RangedAttack>("NailGun").enabled);
+    }
+
+    [Fact]
+    public void AZombieKilledInFlightStaysWhereItDied()
+    {
+        MessagePasser.send("tutorial-zombie-launch", null);
+        Shoot();
+        Shoot();
+        GameObject zombie = Host.Scene.Where(g => g.name == "Zombie").ToArray()[1];
+        zombie.transform.position = new Vector3(-1.5f, 0, 7);
+        Host.Frames(60);
+        Assert.True(zombie.transform.position.y > 1);
+        Vector3 eye = Camera.main.transform.position;
+        Vector3 head = zombie.GetComponent<DismembermentLocations>().locations[0].bone.position;
+        Assert.True(zombie.GetComponent<ZombieDamage>().processHit(new Ray(eye, head - eye), 100, Vector3.forward));
+        Vector3 died = zombie.transform.position;
+        Host.Frames(200);
+        Assert.Equal(died, zombie.transform.position);
+    }
+
+    [Fact]
+    public void ALoadedSceneIsNotPaused()
+    {
+        Shoot();
+        Host.Frames(40);
+        Tap(Ui(0, 1239 - 572));
+        Assert.Equal(0f, Time.timeScale);
+        Press("LeftShoulder");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
     public void TapsGoFromTheHighestPriorityUntilOneIsTaken()
     {
         List<int> order = new List<int>();
