@@ -121,7 +121,8 @@ public static class GameScene
         Make("LaunchTargetA", new Vector3(-3, 0, 16)).AddComponent<ZombieLaunchTarget>();
         Make("LaunchTargetB", new Vector3(3, 0, 18)).AddComponent<ZombieLaunchTarget>();
         Tank(new Vector3(0.2f, 0, 20), facingPlayer, enemyLayer);
-        GameObject runTrigger = Make("RunTrigger", new Vector3(0, 1, 6));
+        // An invisible trigger: on Ignore Raycast, so the crosshair looks through it.
+        GameObject runTrigger = Make("RunTrigger", new Vector3(0, 1, 6), null, LayerMask.NameToLayer("Ignore Raycast"));
         Box(runTrigger, new Vector3(8, 2, 0.5f), true);
         runTrigger.AddComponent<RunTrigger>();
 
@@ -286,34 +287,35 @@ public static class GameScene
         ZombieMovement movement = go.AddComponent<ZombieMovement>();
         movement.walkSpeed = 1.5f;
         movement.path = new List<Vector3> { position, new Vector3(position.x, 0, 2) };
-        // The proxy stands before the tank, so the saw meets it first.
-        GameObject proxy = Make("AttackProxy", new Vector3(0, 1, 1.3f), go.transform, layer);
+        // The proxy stands just before the tank's front face, so the saw meets it first.
+        GameObject proxy = Make("AttackProxy", new Vector3(0, 1, 1.15f), go.transform, layer);
         Box(proxy, new Vector3(1, 1, 0.3f));
         go.AddComponent<TankAttack>().proxy = proxy.AddComponent<TankAttackProxy>();
     }
 
+    // Each panel's outer edge is on the screen's edge (2560 wide), so that sliding out by its width hides it.
     static void Hud()
     {
         Vector3 hudScale = new Vector3(100, 100, 1);
-        GameObject ammo = Make("AmmoDisplay", new Vector3(-1000, -600, 0));
+        GameObject ammo = Make("AmmoDisplay", new Vector3(-1180, -600, 0));
         ammo.transform.localScale = hudScale;
         Sprite(ammo, 200, 100, false);
         ammo.AddComponent<AmmoDisplay>();
         Text("AmmoText", Vector3.zero, ammo.transform);
 
-        GameObject score = Make("ScoreDisplay", new Vector3(-1000, 600, 0));
+        GameObject score = Make("ScoreDisplay", new Vector3(-1180, 600, 0));
         score.transform.localScale = hudScale;
         Sprite(score, 200, 100, true);
         score.AddComponent<ScoreDisplay>();
         Text("ScoreText", Vector3.zero, score.transform);
 
-        GameObject health = Make("HealthBar", new Vector3(1100, 600, 0));
+        GameObject health = Make("HealthBar", new Vector3(1230, 600, 0));
         health.transform.localScale = hudScale;
         Sprite(health, 100, 200, false);
         Sprite(Make("Fill", Vector3.zero, health.transform), 100, 200, false);
         health.AddComponent<PlayerHealth>();
 
-        GameObject gauge = Make("ChainsawGauge", new Vector3(1100, -600, 0));
+        GameObject gauge = Make("ChainsawGauge", new Vector3(1230, -600, 0));
         gauge.transform.localScale = hudScale;
         Sprite(gauge, 100, 200, false);
         Sprite(Make("Fill", Vector3.zero, gauge.transform), 100, 200, false);

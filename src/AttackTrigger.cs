@@ -27,13 +27,14 @@ public class AttackTrigger : MonoBehaviour
         {
             return;
         }
-        MessagePasser.send("player-damage", null);
-
         Hashtable args = new Hashtable();
         // HitIndicator compares the attack's class name with its attackerType.
         args["attacker"] = attacker.GetType().Name;
         args["location"] = attacker.transform.position;
-        args["direction"] = (transform.position - attacker.transform.position).normalized;
+        // HitIndicator mirrors its sprite by this x: the side the attack travels towards (straight on is right).
+        args["direction"] = Vector3.right * Mathf.Sign(transform.position.x - attacker.transform.position.x);
+        // Before the damage, whose killing hit turns the view away from where the indicator is placed.
         MessagePasser.send("player-damage-reaction", args);
+        MessagePasser.send("player-damage", null);
     }
 }

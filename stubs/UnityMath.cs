@@ -185,6 +185,7 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0, 1); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static int Min(int a, int b) { return Math.Min(a, b); }
+        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Sin(float v) { return (float)Math.Sin(v); }
         public static float Cos(float v) { return (float)Math.Cos(v); }
     }

@@ -162,7 +162,8 @@ namespace UnityEngine
             return all;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, ~0); }
+        // Unity's default mask: every layer but Ignore Raycast (2).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, ~(1 << 2)); }
 
         // Nearest hit first, among the colliders on the layers of the mask.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)

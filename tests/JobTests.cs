@@ -16,7 +16,7 @@ public class JobTests : GameTest
         Assert.True(Get<PickupCollector>("PickupCollector").enabled);
         Assert.Equal(11, AmmoTracker.AmmoCount);
         Host.Frames(30);
-        Assert.Equal(-1000f, Find("AmmoDisplay").transform.position.x, 1);
+        Assert.Equal(-1180f, Find("AmmoDisplay").transform.position.x, 1);
 
         GameStates.RestartGame();
         Host.Frames(2);
@@ -148,13 +148,14 @@ public class JobTests : GameTest
         Shoot();
         Assert.Equal(11, AmmoTracker.AmmoCount);
         GameObject zombie = Find("Zombie");
-        zombie.transform.position = new Vector3(0, 0, 5);
+        zombie.transform.position = new Vector3(0, 0, 8);
         Host.Frame();
+        // Through the invisible RunTrigger, the crosshair sits on the zombie that the nail hits.
+        Assert.Equal(7.5f, Find("Crosshair").transform.position.z, 1);
         Shoot();
         Assert.Equal(10, AmmoTracker.AmmoCount);
         Assert.Equal(1, ScoreTracker.Score);
         Assert.Contains(Host.Scene, g => g.GetComponent<AudioSource>() != null && g.GetComponent<AudioSource>().clip.name == "nailgun-hit");
-        Assert.True(Find("Crosshair").transform.position.z < 5);
 
         AmmoTracker.AmmoCount = 0;
         Shoot();
@@ -211,12 +212,16 @@ public class JobTests : GameTest
         Host.Frames(250);
         Assert.Equal(2, HealthTracker.health);
         Assert.True(Shown("RatAttackIndicator"));
+        // From straight ahead, at full width.
+        Assert.Equal(1f, System.Math.Abs(Find("RatAttackIndicator").transform.localScale.x));
         Assert.Equal(2f / 3, Find("HealthBar").transform.GetChild(0).localScale.y, 2);
 
         Shoot();
         Host.Frames(600);
         Assert.Equal(0, HealthTracker.health);
-        Assert.Equal(1200f, Find("HealthBar").transform.position.x, 1);
+        Assert.Equal(1330f, Find("HealthBar").transform.position.x, 1);
+        // The killing hit's indicator is placed before the view turns to the game over menu.
+        Assert.InRange(Find("RatAttackIndicator").transform.position.x, -Screen.width / 2f, Screen.width / 2f);
         Assert.Equal(Screen.height / 2f, Find("BloodBackground").transform.position.y, 1);
         Assert.True(Find("GameOverVRMenu").activeSelf);
         Assert.True(Shown("ContinueButton"));
@@ -259,12 +264,12 @@ public class JobTests : GameTest
         Assert.Equal(111, AmmoTracker.AmmoCount);
         Host.Frames(30);
         Assert.Equal("111", Text("AmmoText"));
-        Assert.Equal(-1000f, Find("AmmoDisplay").transform.position.x, 1);
+        Assert.Equal(-1180f, Find("AmmoDisplay").transform.position.x, 1);
 
         AmmoTracker.AmmoCount = 0;
         Host.Frames(30);
         Assert.Equal("", Text("AmmoText"));
-        Assert.Equal(-1200f, Find("AmmoDisplay").transform.position.x, 1);
+        Assert.Equal(-1380f, Find("AmmoDisplay").transform.position.x, 1);
     }
 
     [Fact]
@@ -441,10 +446,10 @@ public class JobTests : GameTest
         Shoot();
         Remove("RatSwarm");
         Remove("Zombie");
-        Find("Tank").transform.position = new Vector3(0.2f, 0, 3.5f);
-        Host.Frames(40);
+        // The tank comes as in the game, running once past the RunTrigger; a straight swing meets the open proxy.
+        Host.Frames(550);
         Assert.True(Get<Collider>("AttackProxy").enabled);
-        Press("Fire1");
+        Press("Button A", 5);
         Assert.Contains("Tank attack countered", Host.Log);
         Assert.False(Get<Collider>("AttackProxy").enabled);
         Host.Frames(120);
