@@ -77,6 +77,7 @@ public class RuleTests : GameTest
     [Fact]
     public void AZombieKilledInFlightStaysWhereItDied()
     {
+        // The launch's popup seen first, so the throw is not paused; the second shot starts the round.
         MessagePasser.send("tutorial-zombie-launch", null);
         Shoot();
         Shoot();
