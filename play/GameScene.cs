@@ -121,13 +121,13 @@ public static class GameScene
         Make("LaunchTargetA", new Vector3(-3, 0, 16)).AddComponent<ZombieLaunchTarget>();
         Make("LaunchTargetB", new Vector3(3, 0, 18)).AddComponent<ZombieLaunchTarget>();
         Tank(new Vector3(0.2f, 0, 20), facingPlayer, enemyLayer);
-        // An invisible trigger: on Ignore Raycast, so the crosshair looks through it.
+        // Invisible triggers: on Ignore Raycast, so the crosshair looks through them.
         GameObject runTrigger = Make("RunTrigger", new Vector3(0, 1, 6), null, LayerMask.NameToLayer("Ignore Raycast"));
         Box(runTrigger, new Vector3(8, 2, 0.5f), true);
         runTrigger.AddComponent<RunTrigger>();
 
         GameObject player = Make("Player", Vector3.zero);
-        GameObject attackZone = Make("AttackTrigger", new Vector3(0, 0.75f, 1.5f));
+        GameObject attackZone = Make("AttackTrigger", new Vector3(0, 0.75f, 1.5f), null, LayerMask.NameToLayer("Ignore Raycast"));
         Box(attackZone, new Vector3(4, 1.5f, 0.5f), true);
         AttackTrigger attackTrigger = attackZone.AddComponent<AttackTrigger>();
         attackTrigger.target = player.AddComponent<ActorAttackTarget>();

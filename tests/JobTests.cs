@@ -149,8 +149,10 @@ public class JobTests : GameTest
         Assert.Equal(11, AmmoTracker.AmmoCount);
         GameObject zombie = Find("Zombie");
         zombie.transform.position = new Vector3(0, 0, 8);
+        // Tipped down at the zombie's body, the view passes through the invisible AttackTrigger and RunTrigger.
+        Find("CenterEyeAnchor").transform.localRotation = Quaternion.Euler(6, 0, 0);
         Host.Frame();
-        // Through the invisible RunTrigger, the crosshair sits on the zombie that the nail hits.
+        // The crosshair sits on the zombie that the nail hits.
         Assert.Equal(7.5f, Find("Crosshair").transform.position.z, 1);
         Shoot();
         Assert.Equal(10, AmmoTracker.AmmoCount);
