@@ -35,6 +35,8 @@ public class AmmoDisplay : MonoBehaviour
     {
         enabled = true;
         renderer.enabled = true;
+        // Slid in below, so Update slides it out again while the count is zero.
+        showing = true;
 
         Hashtable iTweenParams = new Hashtable();
         iTweenParams["position"] = showPos;

@@ -47,8 +47,8 @@ public class HitIndicator : MonoBehaviour
             maxTime = key.time;
         }
         // Maps 0 to showTime onto the curve's length; with a curve of length 2 and showTime 1 the
-        // scale is 0.5.
-        curveTimeScale = (1f / maxTime) / showTime;
+        // scale is 2.
+        curveTimeScale = maxTime / showTime;
         // Normalises the highest key to alpha 1; with a peak of 0.5 the scale is 2.
         curveHeightScale = 1f / maxHeight;
     }

@@ -62,8 +62,8 @@ public class PauseUI : MonoBehaviour
       return;
     }
 
-    // GetKey is true every held frame; repeats are absorbed only by the moving flag set in Move.
-    if (Input.GetKey(KeyCode.Escape))
+    // GetKeyDown is true only on the press's first frame, so a held key pauses or resumes once.
+    if (Input.GetKeyDown(KeyCode.Escape))
     {
       if (paused)
       {
