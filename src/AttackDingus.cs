@@ -98,9 +98,6 @@ public class AttackDingus : MonoBehaviour {
 
 				//check for a series of hits suitable for attack		
 
-				//Get attack point in game world
-				Vector3 wAttackDirection = trans.position * Screen.height;
-				
 				Ray attackLine = new Ray(attackSource.transform.position, attackSource.transform.forward);
 				
 				Debug.DrawRay(attackLine.origin, attackLine.direction * attackRange, Color.red);

@@ -105,7 +105,7 @@ public class RatMovement : ActorMovement
             Vector3 pos = trans.position;
             Vector3 dif = target.Value - pos;
             //get the _initial_ orientation towards our first path target
-            trans.localRotation = Quaternion.LookRotation(dif, Vector3.up); ;
+            trans.localRotation = Quaternion.LookRotation(dif, Vector3.up);
         }
     }
 

@@ -53,8 +53,6 @@ public class TankAttackProxy : ActorDamage
     {
         this.attacker = attacker;
         
-        anim = anim;
-        
         //now we are attacking
         attackInProgress = true;
 
