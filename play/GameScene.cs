@@ -188,7 +188,7 @@ public static class GameScene
         PauseUI pause = PauseMenu(uiCamera);
         Menus(uiCamera, pause);
         VRMenus(rigObject, stallObject);
-        foreach (int i in new[] { 0, 2, 4, 6, 8, 10 }) Tutorial(tutorials[i], tutorials[i + 1], guiLayer);
+        for (int i = 0; i < tutorials.Length; i += 2) Tutorial(tutorials[i], tutorials[i + 1], guiLayer);
 
         // Made last, so that on a restart every other script has started before its round begins.
         GameObject start = Make("StartObject", new Vector3(0, 1.6f, 3), null, guiLayer);

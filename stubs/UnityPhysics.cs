@@ -162,8 +162,8 @@ namespace UnityEngine
             return all;
         }
 
-        // Unity's default mask: every layer but Ignore Raycast (2).
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, ~(1 << 2)); }
+        // Unity's default mask: every layer but Ignore Raycast.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, ~(1 << LayerMask.NameToLayer("Ignore Raycast"))); }
 
         // Nearest hit first, among the colliders on the layers of the mask.
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
