@@ -7,7 +7,7 @@ using Xunit;
 public class JobTests : GameTest
 {
     [Fact]
-    public void Job01_StartRound()
+    public void StartRound()
     {
         Shoot();
         Assert.True(Find("Dingus").activeSelf);
@@ -25,7 +25,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_Menus()
+    public void Menus()
     {
         RemoveEnemies();
         // Nothing in the game goes to these menus: shown as a caller would.
@@ -59,7 +59,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_ChainsawAttack()
+    public void ChainsawAttack()
     {
         Shoot();
         GameObject rats = Find("RatSwarm");
@@ -82,7 +82,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_ChainsawStall()
+    public void ChainsawStall()
     {
         Shoot();
         RemoveEnemies();
@@ -112,7 +112,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_StallMinigame()
+    public void StallMinigame()
     {
         Shoot();
         RemoveEnemies();
@@ -143,7 +143,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_NailGun()
+    public void NailGun()
     {
         Shoot();
         Assert.Equal(11, AmmoTracker.AmmoCount);
@@ -168,7 +168,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_Pickups()
+    public void Pickups()
     {
         RemoveEnemies();
         PickupSpawner.Spawn("HealthPickup", new Vector3(0, 0, 3));
@@ -206,7 +206,7 @@ public class JobTests : GameTest
     static bool Shown(string name) { return Get<Renderer>(name).enabled; }
 
     [Fact]
-    public void Job08_PlayerDamageAndDeath()
+    public void PlayerDamageAndDeath()
     {
         Shoot();
         Remove("Zombie");
@@ -230,7 +230,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_Score()
+    public void Score()
     {
         Shoot();
         Find("Zombie").transform.position = new Vector3(0, 0, 5);
@@ -257,7 +257,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_AmmoDisplayAndCheat()
+    public void AmmoDisplayAndCheat()
     {
         RemoveEnemies();
         // The click toggles the cheat; the same tap fires at the start object in view, which starts the round.
@@ -275,7 +275,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_PauseTouch()
+    public void PauseTouch()
     {
         Shoot();
         RemoveEnemies();
@@ -304,7 +304,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_PauseVR()
+    public void PauseVR()
     {
         Shoot();
         RemoveEnemies();
@@ -335,7 +335,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_TimeLimitAndUnlock()
+    public void TimeLimitAndUnlock()
     {
         Get<VRTimeLimit>("CenterEyeAnchor").timeLimit = 1;
         Shoot();
@@ -358,7 +358,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_RatSwarm()
+    public void RatSwarm()
     {
         Remove("Zombie");
         Remove("Tank");
@@ -396,7 +396,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_Zombies()
+    public void Zombies()
     {
         Shoot();
         Remove("RatSwarm");
@@ -422,7 +422,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_ZombieLaunch()
+    public void ZombieLaunch()
     {
         Shoot();
         Remove("RatSwarm");
@@ -443,7 +443,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_TankAttack()
+    public void TankAttack()
     {
         Shoot();
         Remove("RatSwarm");
@@ -468,7 +468,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_Tutorial()
+    public void Tutorial()
     {
         Shoot();
         RemoveEnemies();
@@ -489,7 +489,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job19_SplatterProjectile()
+    public void SplatterProjectile()
     {
         RemoveEnemies();
         GameObject splatter = Find("SplatterProjectile");
@@ -501,7 +501,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job20_TouchReadout()
+    public void TouchReadout()
     {
         Host.SetMouse(new Vector2(1000, 500), false);
         Host.Frame();
