@@ -38,7 +38,7 @@ public abstract class GameTest
         Host.Frame();
     }
 
-    protected static void Key(int heldFrames)
+    protected static void PressEscape(int heldFrames)
     {
         Host.SetKey(KeyCode.Escape, true);
         Host.Frames(heldFrames);

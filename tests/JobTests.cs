@@ -289,7 +289,7 @@ public class JobTests : GameTest
         Assert.True(Get<AttackDingus>("Dingus").enabled);
 
         Host.Frames(40);
-        Key(1);
+        PressEscape(1);
         Assert.Equal(0f, Time.timeScale);
         Host.Frames(40);
         Tap(Ui(0, Screen.height / 2 - 280));
@@ -308,18 +308,18 @@ public class JobTests : GameTest
     {
         Shoot();
         RemoveEnemies();
-        Key(1);
+        PressEscape(1);
         Assert.True(Find("VRPauseMenu").activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Shoot();
         Assert.False(Find("VRPauseMenu").activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
-        Key(120);
+        PressEscape(120);
         Assert.Contains("OVRManager: platform global menu asked for", Host.Log);
         Assert.False(Find("VRPauseMenu").activeSelf);
 
-        Key(1);
+        PressEscape(1);
         Get<OVRCameraRig>("OVRCameraRig").centerEyeAnchor.localRotation = Quaternion.Euler(0, -18.4f, 0);
         Shoot();
         Assert.Contains("OVRManager: platform quit dialog asked for", Host.Log);
@@ -330,7 +330,7 @@ public class JobTests : GameTest
 
         Shoot();
         GameStates.FinishGame(GameStates.FinishType.Death);
-        Key(1);
+        PressEscape(1);
         Assert.False(Find("VRPauseMenu").activeSelf);
     }
 

@@ -42,10 +42,10 @@ public class RuleTests : GameTest
     public void PauseStopsTimeAndTheRegisteredBehaviours()
     {
         // Before the round the back button only shows the menu: game time goes on.
-        Key(1);
+        PressEscape(1);
         Assert.True(Find("VRPauseMenu").activeSelf);
         Assert.Equal(1f, Time.timeScale);
-        Key(1);
+        PressEscape(1);
 
         Shoot();
         // A registered behaviour destroyed since is skipped.
